@@ -1,0 +1,9 @@
+using torneTec.PlatformManagement.Automation;
+using torneTec.PlatformManagement.PlatformObjects;
+
+namespace torneTec.PlatformObjects.Configuration;
+
+/// <summary>
+/// Parameterless callback that returns a flag.
+/// </summary>
+public delegate bool BoolProvider();

@@ -1,0 +1,14 @@
+using torneTec.PlatformManagement.Automation;
+
+namespace torneTec.PlatformObjects.Configuration;
+
+/// <summary>
+/// Stages of the wizard that a pane can be notified about.
+/// </summary>
+public enum WizardPaneAction
+{
+    PaneEntered,
+    PaneLeft,
+    WizardCanceled,
+    WizardFinished
+}
