@@ -69,14 +69,14 @@ namespace torneTec.PlatformObjects
 			// default values
 			m_CurrenTopologyCheckSetting = true;
 			m_CurrentInterfaceConnectionType = InterfaceConnectionType.USB;
-			m_CurrentMemberPlatformType = PlatformType.DS1007;
+			m_CurrentMemberPlatformType = PlatformType.DS1202;
 			m_CurrentAssignmentMode = AssignmentModeMp.UseEqualPlatform;
 			m_CurrentNetClient = "";
 
-			// Per default the Platform Type Lbox contains DS1006 or DS1007
+			// Per default the Platform Type Lbox contains DS1006 or DS1202
 			m_PlatformTypesList = new List<PlatformType>();
 			m_PlatformTypesList.Add(PlatformType.DS1006);
-			m_PlatformTypesList.Add(PlatformType.DS1007);
+			m_PlatformTypesList.Add(PlatformType.DS1202);
 
 			// Must run after the defaults are set, because it overwrites the platform type, names
 			// and topology setting from the platform.
@@ -329,11 +329,11 @@ namespace torneTec.PlatformObjects
 			// General Register  Info Object
 			var newRegister = new PlatformRegisterInfo();
 			newRegister.Active = true;
-			newRegister.PlatformType = PlatformType.MultiProc.ToString();
+			newRegister.PlatformType = PlatformType.MultiProcessor.ToString();
 
 			newRegister.DisplayName = m_CurrenDisplayName;
 			newRegister.Name        = m_CurrentName;
-			newRegister.PlatformType = PlatformType.MultiProc.ToString();
+			newRegister.PlatformType = PlatformType.MultiProcessor.ToString();
 
 	
 			// only use the value of the first Device entry
@@ -341,7 +341,7 @@ namespace torneTec.PlatformObjects
 			{
 				// Connection type and IP address of the group come from the first row only.
 				newRegister.ConnectionType = m_mpMembers[0].ConnectionType;
-				if (m_mpMembers[0].ConnectionType == InterfaceConnectionType.NET_CLIENT)
+				if (m_mpMembers[0].ConnectionType == InterfaceConnectionType.TcpIpNetwork)
 					newRegister.IPAddress = m_mpMembers[0].NetClient;
 			}
 
@@ -400,7 +400,7 @@ namespace torneTec.PlatformObjects
 
 				childRegister.ConnectionType = MpObj.ConnectionType;
 
-				if (MpObj.ConnectionType == InterfaceConnectionType.NET_CLIENT)
+				if (MpObj.ConnectionType == InterfaceConnectionType.TcpIpNetwork)
 					childRegister.IPAddress = MpObj.NetClient;
 				else
 					childRegister.IPAddress = "";
@@ -527,10 +527,10 @@ namespace torneTec.PlatformObjects
 
 				foreach (IPlatformObject platform in platformList)
 				{
-					// Offered only for other MultiProc groups whose Active property is 0. When the
+					// Offered only for other MultiProcessor groups whose Active property is 0. When the
 					// source has members, the reference must also have the same system type and at
 					// least as many members.
-					if ( (platform.ProvidedPlatformType == PlatformType.MultiProc) &&
+					if ( (platform.ProvidedPlatformType == PlatformType.MultiProcessor) &&
 							!m_theSourceMpPlatform.Equals(platform))
 					{
 						object active;
@@ -589,13 +589,13 @@ namespace torneTec.PlatformObjects
 	{
 		internal class MPTopologyDataItem
 		{
-			private Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyData m_topData;
+			private torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyData m_topData;
 			private string m_deviceName;
 			private IMPConfiguration m_mpConfig;
-			private Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation m_info;
+			private torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation m_info;
 			private IPlatformObject m_MemberPlatform;
 
-			public MPTopologyDataItem(IPlatformObject theMemberPlatform, string deviceName, IMPConfiguration mpConfig, Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation info)
+			public MPTopologyDataItem(IPlatformObject theMemberPlatform, string deviceName, IMPConfiguration mpConfig, torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation info)
 			{
 				m_deviceName = deviceName;
 				m_mpConfig = mpConfig;
@@ -693,11 +693,11 @@ namespace torneTec.PlatformObjects
 			}
 		}
 
-		private Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation m_topInfo;
+		private torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation m_topInfo;
 		private IMPConfiguration m_mpConfig;
 		private List<MPTopologyDataItem> m_topologies = new List<MPTopologyDataItem>();
 
-		public MPTopologyGridList(IMPConfiguration mpConfig, Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation info)
+		public MPTopologyGridList(IMPConfiguration mpConfig, torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation info)
 		{
 			m_mpConfig = mpConfig;
 			m_topInfo = info;

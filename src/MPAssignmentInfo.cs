@@ -7,12 +7,12 @@ namespace torneTec.PlatformObjects;
 public class MPAssignmentInfo : AssignmentInfo
 {
     /// <summary>
-    /// Defaults for a new assignment: micro platform, equal-platform mode, and topology check
+    /// Defaults for a new assignment: multiprocessor platform, equal-platform mode, and topology check
     /// switched on.
     /// </summary>
     public MPAssignmentInfo()
     {
-        base.PlatformType = PlatformType.MicroPlatform;
+        base.PlatformType = PlatformType.MultiProcessor;
         base.Mode = AssignmentMode.UseEqualPlatform;
         base.TopologyCheck = true;
     }

@@ -16,33 +16,25 @@ using torneTec.Common.InterfaceDefinitions.DeviceInterfacesEnums;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.ServiceProviderInterfaces;
-using torneTec.Interops.Rdv.FileStore;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.Dialogs;
 using torneTec.PlatformManagement.Dialogs.Controls;
 using torneTec.PlatformManagement.Foundation;
-using torneTec.PlatformManagement.Foundation.ControlModel;
 using torneTec.PlatformManagement.Foundation.PlatformNodes;
 using torneTec.PlatformManagement.Foundation.SpecializedPlatformNotifications;
 using torneTec.PlatformManagement.Foundation.Utils;
 using torneTec.PlatformManagement.PlatformObjects;
-using torneTec.PlatformManagement.PlatformObjects.Assignment;
 using torneTec.PlatformManagement.PlatformObjects.PlatformDetector;
+using torneTec.PlatformObjects.RDV.Resources;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.InterfaceDefinitions.PlatformManagement;
-using torneTec.InterfaceDefinitions.PlatformManagement.D25xx;
 using torneTec.InterfaceDefinitions.PlatformManagement.PlatformInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.InterfaceDefinitions.PlatformManagement.MPPlatformInterfaces;
-using IDataProvider = torneTec.InterfaceDefinitions.PlatformManagement.IDataProvider;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using IAssignmentInfo = torneTec.InterfaceDefinitions.PlatformManagement.Assignment.IAssignmentInfo;
 using IPlatformObject = torneTec.InterfaceDefinitions.PlatformManagement.IPlatformObject;
-using IPlatformObjectEvents = torneTec.InterfaceDefinitions.PlatformManagement.IPlaformObjectEvents;
-using RawData = torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.RawData;
-using XML = torneTec.InterfaceDefinitions.PlatformManagement.XML;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation4;
 
 namespace torneTec.PlatformObjects
 {
@@ -729,7 +721,7 @@ namespace torneTec.PlatformObjects
                 // The collection is created lazily on first access. Code that reads the field
                 // directly assumes this property has already run.
                 if (m_MPPlatformCollection == null)
-                    m_MPPlatformCollection = new MPPlatformCollection((IPlatformObject)this);
+                    m_MPPlatformCollection = new MPPlatformCollection(this);
                 return m_MPPlatformCollection;
             }
         }

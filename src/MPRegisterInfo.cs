@@ -43,10 +43,10 @@ namespace torneTec.PlatformObjects
     /// </summary>
     private int m_TopologyCheck = 1;
     /// <summary>
-    /// ptMP means no member type chosen yet; the first Add fixes the type every later processor
+    /// MultiProcessor means no member type chosen yet; the first Add fixes the type every later processor
     /// must share.
     /// </summary>
-    private PlatformType m_MPMemberType = PlatformType.ptMP;
+    private PlatformType m_MPMemberType = PlatformType.MultiProcessor;
 
     #region RegisterInfoBase Members
 
@@ -95,7 +95,7 @@ namespace torneTec.PlatformObjects
     {
       get
       {
-        return PlatformType.ptMP;
+        return PlatformType.MultiProcessor;
       }
     }
 
@@ -106,11 +106,11 @@ namespace torneTec.PlatformObjects
     /// <returns>reference to the registerinfo object</returns>
     public object Add(PlatformType platformtype)
     {
-      // While no type is fixed, only ptDS5201 or ptDS6101 are accepted; after that only the same
+      // While no type is fixed, only DS1006 or DS1202 are accepted; after that only the same
       // type is, otherwise a COMException reports both types.
-      if (m_MPMemberType == PlatformType.ptMP)
+      if (m_MPMemberType == PlatformType.MultiProcessor)
       {
-        if ((platformtype == PlatformType.ptDS5201) || (platformtype == PlatformType.ptDS6101))
+        if ((platformtype == PlatformType.DS1006) || (platformtype == PlatformType.DS1202))
         {
           m_MPMemberType = platformtype;
         }

@@ -432,8 +432,8 @@ namespace torneTec.PlatformObjects
         {
             get
             {
-                // A net client can be entered only for a HostPc connection.
-                if (m_ConnectionType == InterfaceConnectionType.HostPc)
+                // A net client can be entered only for a TcpIpNetwork connection.
+                if (m_ConnectionType == InterfaceConnectionType.TcpIpNetwork)
                     return true;
                 else
                     return false;

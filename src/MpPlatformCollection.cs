@@ -572,6 +572,123 @@ namespace torneTec.PlatformObjects
             ((IPlatformObjectGroup)this).Remove(Index);
         }
 
+        private object AddWithCustomName(PlatformType PlatformType, string PlatformName)
+        {
+            // The guards of Add run first. The name is checked before anything is added, so a
+            // rejected name leaves the collection unchanged.
+            this.CheckDisconnectedState();
+            this.CheckConfigurationType();
+            this.CheckPlatformType(PlatformType);
+            this.CheckCustomProcessorName(PlatformName);
+
+            int countBefore = m_activePlatforms.Count;
+            ((IPlatformObjectGroup)this).Add(PlatformType);
+            // The new board is inserted at the end of the list while Add runs. It takes the given
+            // name in place of the generated one.
+            IPlatformObject newPlatform = null;
+            if (m_activePlatforms.Count > countBefore)
+            {
+                newPlatform = m_activePlatforms[m_activePlatforms.Count - 1];
+                UpdateKey(newPlatform, PlatformName);
+            }
+            return newPlatform;
+        }
+
+        /// <summary>
+        /// A platform of the host's project, given by name or by position, becomes a member. It is
+        /// hidden in the project and inserted, as IMPGroupDataSink.AddPlatform does. Returns false
+        /// when there is no such platform or it is already a member.
+        /// </summary>
+        private bool AddProjectPlatform(object Index)
+        {
+            this.CheckDisconnectedState();
+            this.CheckConfigurationType();
+
+            IPlatformObjectAccess platformAccess = m_MpPlatform.FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
+            IDictionary<string, IPlatformObject> projectPlatforms = platformAccess.GetPlatformObjects() as IDictionary<string, IPlatformObject>;
+            IPlatformObject platform = null;
+            if (Index is string)
+            {
+                projectPlatforms.TryGetValue((string)Index, out platform);
+            }
+            else if (Index is int)
+            {
+                platform = projectPlatforms.Values.ElementAtOrDefault((int)Index);
+            }
+            if ((platform == null) || m_activePlatforms.Contains(platform) || m_shadowPlatforms.Contains(platform))
+            {
+                return false;
+            }
+            this.CheckPlatformType(platform.ProvidedPlatformType);
+
+            platformAccess.AddHiddenPlatformObject(platform.PoName);
+            Insert(platform);
+            return true;
+        }
+
+        private bool AddExistingPlatform(object Index)
+        {
+            return ActivateShadowPlatform(Index) != null;
+        }
+
+        private bool AddExistingWithCustomName(object Index, string PlatformName)
+        {
+            this.CheckCustomProcessorName(PlatformName);
+            IPlatformObject platform = ActivateShadowPlatform(Index);
+            if (platform == null)
+            {
+                return false;
+            }
+            UpdateKey(platform, PlatformName);
+            return true;
+        }
+
+        /// <summary>
+        /// A shadowed member, given by experiment name, name or position in the shadow list,
+        /// becomes active again and is shown. Returns null when there is no such member.
+        /// </summary>
+        private IPlatformObject ActivateShadowPlatform(object Index)
+        {
+            this.CheckDisconnectedState();
+            this.CheckConfigurationType();
+
+            IPlatformObject platform = null;
+            if (Index is string)
+            {
+                platform = m_shadowPlatforms.Find(x => (x.PoExperimentName == (string)Index) || (x.PoName == (string)Index));
+            }
+            else if (Index is int)
+            {
+                platform = m_shadowPlatforms.ElementAtOrDefault((int)Index);
+            }
+            if ((platform == null) || !MovePlatformToActiveCollection(platform.PoExperimentName))
+            {
+                return null;
+            }
+            // As in InsertInternal, a clashing processor name is replaced by a free default name.
+            if (m_activePlatforms.Count(x => MpExtensionHelpers.GetProcessorNameProperty(x).Equals(MpExtensionHelpers.GetProcessorNameProperty(platform), StringComparison.InvariantCultureIgnoreCase)) > 1)
+            {
+                MpExtensionHelpers.SetProcessorNameProperty(platform, MpExtensionHelpers.CreateFreeDefaultProcessorName(this));
+            }
+            return platform;
+        }
+
+        /// <summary>
+        /// Throws the COMExceptions of MPRegisterInfo.AddWithCustomName for an invalid or a
+        /// non-unique processor name.
+        /// </summary>
+        private void CheckCustomProcessorName(string processorName)
+        {
+            if (!torneTec.PlatformManagement.Foundation.Utils.ProcessorNameGenerator.IsValidProcessorName(processorName))
+            {
+                throw new COMException(string.Format(RDVResources.IDS_EXCEPTION_MP_PROCESSORNAME_INVALID, processorName));
+            }
+            if (!MpExtensionHelpers.IsProcessorNameUnique(this, processorName))
+            {
+                throw new COMException(string.Format(RDVResources.IDS_EXCEPTION_MP_RENAME_PROCESSOR_NOT_UNIQUE, processorName));
+            }
+        }
+
 
         private void CheckDisconnectedState()
         {

@@ -139,7 +139,7 @@ namespace torneTec.PlatformObjects.Configuration
             rootInfo.ConnectionType = this.GeneralConfiguration.GridObject.ConnectionType;
             rootInfo.Mode = this.GeneralConfiguration.GridObject.AssignmentMode;
             rootInfo.NetClient = this.GeneralConfiguration.GridObject.NetClient;
-            rootInfo.PlatformType = PlatformType.Multiprocessor;
+            rootInfo.PlatformType = PlatformType.MultiProcessor;
             rootInfo.TopologyCheck = this.CurrentSystem.TopologyCheckEnabled;
 
             foreach (MPMemberItems member in this.MemberConfiguration.container.Members.Members)

@@ -122,7 +122,7 @@ namespace torneTec.PlatformObjects.Configuration
         /// <summary>
         /// Sets the handler for caption string
         /// </summary>
-        public torneTec.Common.Wizard.StringProvider CaptionStringFunctor
+        public StringProvider CaptionStringFunctor
         {
             set;
             get;
@@ -145,7 +145,7 @@ namespace torneTec.PlatformObjects.Configuration
         /// <summary>
         /// Sets the handler for enabled definition
         /// </summary>
-        public torneTec.Common.Wizard.BoolProvider PaneEnabledFunctor
+        public BoolProvider PaneEnabledFunctor
         {
             set;
             get;
@@ -242,7 +242,7 @@ namespace torneTec.PlatformObjects.Configuration
         /// <summary>
         /// Sets the handler for allow navigation 
         /// </summary>
-        public torneTec.Common.Wizard.BoolProvider NextPageAllowedFunctor
+        public BoolProvider NextPageAllowedFunctor
         {
             set;
             get;
@@ -298,7 +298,7 @@ namespace torneTec.PlatformObjects.Configuration
         /// <summary>
         /// Sets the configuration complete functor
         /// </summary>
-        public torneTec.Common.Wizard.BoolProvider ConfigurationCompleteFunctor
+        public BoolProvider ConfigurationCompleteFunctor
         {
             set;
             get;

@@ -131,7 +131,7 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
             {
                 // Only a remote connection needs an address, so the grid locks the field for all
                 // other connection types.
-                return (this.ConnectionType == InterfaceConnectionType.ift_RemoteConnection) ? true : false;
+                return (this.ConnectionType == InterfaceConnectionType.TcpIpNetwork) ? true : false;
             }
         }
 
@@ -142,7 +142,7 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
         /// <summary>
         /// Starts as DS1006, one of the two types IsValidEnumValue accepts.
         /// </summary>
-        private PlatformType multiprocessorType = PlatformType.PlatformType_DS1006; // default
+        private PlatformType multiprocessorType = PlatformType.DS1006; // default
 
         /// <summary>
         /// Gets or sets the multi processor system type to use.
@@ -188,9 +188,9 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
 
                     return true;
                 case "MultiprocessorType":
-                    // Only DS1005 and DS1006 are offered as multiprocessor system types.
-                    if ((PlatformType)enumValue == PlatformType.PlatformType_DS1005
-                        || (PlatformType)enumValue == PlatformType.PlatformType_DS1006)
+                    // Only DS1006 and DS1202 are offered as multiprocessor system types.
+                    if ((PlatformType)enumValue == PlatformType.DS1006
+                        || (PlatformType)enumValue == PlatformType.DS1202)
                     {
                         return true;
                     }

@@ -1,0 +1,25 @@
+namespace torneTec.PlatformBase.Messages
+{
+    using torneTec.Common.MessageHandler;
+
+    /// <summary>
+    /// Warning message that a processor assigned to the identical platform has no valid serial number
+    /// </summary>
+    public class IDS_INVALID_ASSIGNMENT_PARAMS_IDENTICAL : BaseMessage
+    {
+        /// <summary>
+        /// Constructor. Sets the parameters of the message handling (module number, sub module number, message code and dialog format)
+        /// </summary>
+        public IDS_INVALID_ASSIGNMENT_PARAMS_IDENTICAL()
+            : base(Severity.Warning)
+        {
+            // Shared group identity of the multiprocessor messages.
+            this.ModuleName = "MPDeviceGroup";
+            this.MainModuleNumber = 6;
+            this.SubModuleNumber = 300;
+            // Code 70 identifies this message; no parameter is attached.
+            this.MessageCode = 70;
+            this.DialogFormat = DialogFormat.Question;
+        }
+    }
+}
