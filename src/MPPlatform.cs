@@ -1375,9 +1375,7 @@ namespace torneTec.PlatformObjects
             get
             {
                 object Value;
-                // The out value is overwritten by the method's return value. The result is what
-                // Convert.ToBoolean makes of that return.
-                Value = this.GetProperty(PlatformProperty.EnableTopologyCheck, out Value);
+                this.GetProperty(PlatformProperty.EnableTopologyCheck, out Value);
                 return Convert.ToBoolean(Value);
             }
             set { this.SetProperty(PlatformProperty.EnableTopologyCheck, Convert.ToInt32(value)); }

@@ -39,8 +39,8 @@ namespace torneTec.PlatformManagement.Automation
             m_serviceProvider = featureManager;
             PoName = configuration as string ?? ProvidedPlatformType + "_" + (++s_created);
             PoExperimentName = PoName;
-            PoActive = true;
             CreateDevice();
+            PoActive = true;
             return m_device != null;
         }
 
@@ -71,7 +71,17 @@ namespace torneTec.PlatformManagement.Automation
         #region names and state
         public IFeatureManager FeatureManager { get { return m_featureManager; } }
 
-        public bool PoActive { get; set; }
+        /// <summary>Whether the platform is active in the experiment: the device's Active property (1 or 0).</summary>
+        public bool PoActive
+        {
+            get
+            {
+                object active;
+                GetProperty(PlatformProperty.Active, out active);
+                return active is int && (int)active != 0;
+            }
+            set { SetProperty(PlatformProperty.Active, value ? 1 : 0); }
+        }
 
         public string Name { get { return PoName; } }
 

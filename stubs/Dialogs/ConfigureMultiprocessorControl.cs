@@ -32,6 +32,7 @@ namespace torneTec.PlatformManagement.Dialogs.Controls
         private readonly List<object> m_subscribed = new List<object>();
 
         private IConfigureMultiprocessorModel m_model;
+        private object m_noneAssignable;
         private ConfigureMultiprocessorTreeNode m_selectedNode;
         private bool m_updating;
         private bool m_syncing;
@@ -129,7 +130,11 @@ namespace torneTec.PlatformManagement.Dialogs.Controls
         public IConfigureMultiprocessorModel Model
         {
             get { return m_model; }
-            set { m_model = value; }
+            set
+            {
+                m_model = value;
+                m_noneAssignable = null;
+            }
         }
 
         public string CaptionString { get; set; }
@@ -408,7 +413,18 @@ namespace torneTec.PlatformManagement.Dialogs.Controls
                     }
                 }
 
-                // The assigned entry (e.g. the "none" default) is offered even when not in the list.
+                // An assigned entry that is not in the list is the model's "none" entry: it is
+                // offered first, also after another platform was chosen.
+                if (assigned != null && !m_assignablesComboBox.Items.Contains(assigned) && m_noneAssignable == null)
+                {
+                    m_noneAssignable = assigned;
+                }
+
+                if (m_noneAssignable != null && !m_assignablesComboBox.Items.Contains(m_noneAssignable))
+                {
+                    m_assignablesComboBox.Items.Insert(0, m_noneAssignable);
+                }
+
                 if (assigned != null && !m_assignablesComboBox.Items.Contains(assigned))
                 {
                     m_assignablesComboBox.Items.Insert(0, assigned);

@@ -370,7 +370,6 @@ namespace torneTec.Visualization.PropertyGrid
         {
             object[] rows = SelectedRows();
             Type itemType = m_list == null ? null : m_list.ListItemType;
-            Console.Error.WriteLine("DBG show " + rows.Length + " " + itemType + " " + m_shownItemType);
             if (rows.Length == 0)
             {
                 m_shownRows = rows;
@@ -396,7 +395,6 @@ namespace torneTec.Visualization.PropertyGrid
             m_shownRows = rows;
             m_shownItemType = itemType;
             m_grid.SelectedObjects = rows.Select(row => RowView.Wrap(row, itemType)).ToArray();
-            Console.Error.WriteLine("DBG " + itemType + " " + m_grid.SelectedObjects[0].GetType());
         }
 
         private void OnRowsSelectedIndexChanged(object sender, EventArgs e)
