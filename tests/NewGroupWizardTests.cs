@@ -113,7 +113,7 @@ namespace torneTec.PlatformObjects.Tests
 
             Set(Row(page, 1), "Mode", Enum.Parse(Get(Row(page, 1), "Mode").GetType(), "UseEqualPlatform"));
             Set(Row(page, 1), "ProcessorName", (string)Get(Row(page, 0), "ProcessorName"));
-            Assert.False(page.IsSwitchToNextPageAllowed);
+            Assert.True(NextRefusedWith<Messages.IDS_INVALID_CONFIGURATION>(page));
         }
 
         [Fact]
