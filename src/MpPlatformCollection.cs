@@ -431,6 +431,7 @@ namespace torneTec.PlatformObjects
                         result = m_activePlatforms[(int)index];
                     }
                     catch (InvalidCastException) { }
+                    catch (ArgumentOutOfRangeException) { }
                 }
 
             }
