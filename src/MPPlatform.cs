@@ -708,7 +708,8 @@ namespace torneTec.PlatformObjects
                 torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IMPTopologyInformation topologyInformation = null;
                 if (mptopSupport != null)
                     mptopSupport.get_TopologyInformation(out topologyInformation);
-                return new MPTopologyGridList(this, topologyInformation);
+                // The list handed out last is kept, so that a refresh reaches the list the grid shows.
+                return m_TopologyDataList = new MPTopologyGridList(this, topologyInformation);
             }
         }
         #endregion
@@ -805,9 +806,9 @@ namespace torneTec.PlatformObjects
         {
             // Only the link connection status triggers a topology refresh. All other device
             // properties are ignored.
-            if ("GigalinkConnectionStatus" == propertyName)
+            if ("GigalinkConnectionStatus" == propertyName && m_TopologyDataList != null)
             {
-                TopologyDataList.RefreshList();
+                m_TopologyDataList.RefreshList();
             }
             return 0;
         }
@@ -1458,7 +1459,8 @@ namespace torneTec.PlatformObjects
                 }
             }
             // The topology list is refreshed on every call, including when no member was renamed.
-            TopologyDataList.RefreshList();
+            if (m_TopologyDataList != null)
+                m_TopologyDataList.RefreshList();
         }
 
         /// <summary>
@@ -2203,6 +2205,7 @@ namespace torneTec.PlatformObjects
         #region Fields
         private int m_groupDataSinkCookie;
         private PlatformTree<INavigatorNodes2> m_PlatformTree;
+        private MPTopologyGridList m_TopologyDataList;
         private IAssignmentInfo m_AssignmentInfoCurrentConfig;
         private MPPlatformCollection m_MPPlatformCollection;
         private STAInvoker m_STAInvoker = new STAInvoker();

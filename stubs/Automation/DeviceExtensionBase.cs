@@ -337,7 +337,7 @@ namespace torneTec.PlatformManagement.Automation
             return serialization != null && serialization.SerializeStreamExt(stream, options) == 0;
         }
 
-        /// <summary>Reads "name=value" lines back into the device's properties (as strings).</summary>
+        /// <summary>Reads "name=value" lines back into the device's properties, each in the type it holds.</summary>
         public virtual bool Deserialize(object stream)
         {
             TextReader reader = stream is Stream ? new StreamReader((Stream)stream) : stream as TextReader;
@@ -348,9 +348,21 @@ namespace torneTec.PlatformManagement.Automation
             {
                 int separator = line.IndexOf('=');
                 if (separator > 0)
-                    SetDevicePropertyValue(line.Substring(0, separator), line.Substring(separator + 1));
+                    SetDevicePropertyValue(line.Substring(0, separator), LoadedValue(line.Substring(0, separator), line.Substring(separator + 1)));
             }
             return true;
+        }
+
+        /// <summary>A loaded text in the type the property holds now (an enum, an int, ...); text for a new one.</summary>
+        private object LoadedValue(string name, string text)
+        {
+            object current;
+            GetDevicePropertyValue(name, out current);
+            if (current is Enum)
+                return Enum.Parse(current.GetType(), text);
+            if (current is IConvertible && !(current is string))
+                return Convert.ChangeType(text, current.GetType());
+            return text;
         }
 
         public virtual void SerializeHardware(XmlNode parentNode)
