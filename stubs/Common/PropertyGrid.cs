@@ -1,6 +1,5 @@
 // Stand-in for the host program: the localizable enum description of torneTec.Common.PropertyGrid.
 using System;
-using System.ComponentModel;
 using torneTec.Visualization.PropertyGrid;
 
 namespace torneTec.Common.PropertyGrid
@@ -10,31 +9,11 @@ namespace torneTec.Common.PropertyGrid
     /// the resource or the key cannot be found).
     /// </summary>
     [AttributeUsage(AttributeTargets.Field)]
-    public class LocalizableEnumDescriptionAttribute : DescriptionAttribute
+    public class LocalizableEnumDescriptionAttribute : LocalizableDescriptionAttribute
     {
-        private readonly string m_resourceId;
-        private readonly string m_resourceBaseName;
-        private readonly string m_assemblyName;
-        private string m_text;
-
         public LocalizableEnumDescriptionAttribute(string resourceId, string resourceBaseName, string assemblyName)
-            : base(resourceId)
+            : base(resourceId, resourceBaseName, assemblyName)
         {
-            m_resourceId = resourceId;
-            m_resourceBaseName = resourceBaseName;
-            m_assemblyName = assemblyName;
-        }
-
-        public override string Description
-        {
-            get
-            {
-                if (m_text == null)
-                {
-                    m_text = ResourceText.Get(m_resourceId, m_resourceBaseName, m_assemblyName);
-                }
-                return m_text;
-            }
         }
     }
 }
