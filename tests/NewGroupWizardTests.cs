@@ -48,6 +48,8 @@ namespace torneTec.PlatformObjects.Tests
         {
             GroupFixture f = new GroupFixture();
             ConfigureMultiprocessorControl page = Page(f);
+            Assert.True(page.MpTypeComboBox.Enabled);
+            page.MpTypeComboBox.SelectedItem = PlatformType.DS1202;
             page.AddButton.PerformClick();
             page.AddButton.PerformClick();
 
@@ -66,6 +68,7 @@ namespace torneTec.PlatformObjects.Tests
             Assert.Equal("Master", children[0].ProcessorName);
             Assert.Equal(new[] { 0x300, 0x340 }, children.Select(c => c.PortAddress));
             Assert.All(children, c => Assert.Equal("board-host", c.NetClient));
+            Assert.All(children, c => Assert.Equal(PlatformType.DS1202, c.PlatformType));
             Assert.Equal(PlatformType.MultiProcessor, f.Mp.AssignmentInfo.PlatformType);
         }
 
