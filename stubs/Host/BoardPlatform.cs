@@ -14,6 +14,7 @@ namespace torneTec.PlatformManagement.Host
     public class BoardPlatform : DeviceExtensionBase, IPlatformAssignment, IPlatformRegister, IConnectionEvents,
         IFlashSupportingPlatform, IPlatformNodes
     {
+        private static int s_serialNumber = 1000;
         private PlatformType m_type;
         private IAssignmentInfo m_assignment;
 
@@ -24,7 +25,7 @@ namespace torneTec.PlatformManagement.Host
 
         public override PlatformType ProvidedPlatformType { get { return m_type; } }
 
-        /// <summary>Creates the board; its processor name starts as its name.</summary>
+        /// <summary>Creates the board; its processor name starts as its name, and it has a serial number of its own.</summary>
         public override bool Create(object featureManager, object configuration)
         {
             bool created = base.Create(featureManager, configuration);
@@ -34,6 +35,7 @@ namespace torneTec.PlatformManagement.Host
             registerInfo.PlatformType = m_type.ToString();
             registerInfo.PortAddress = 0x300;
             registerInfo.ProcessorName = PoName;
+            registerInfo.SerialNumber = (++s_serialNumber).ToString();
             m_RegisterInfo = registerInfo;
             m_assignment = new AssignmentInfo(AssignmentMode.FCFW, registerInfo);
             return created;

@@ -438,7 +438,8 @@ namespace torneTec.Visualization.PropertyGrid
         }
 
         /// <summary>
-        /// The row's own text, or where it has none, the values of its shown properties.
+        /// The row's own text (where it has one) followed by its shown properties, as the table
+        /// of the host's grid shows them in columns.
         /// </summary>
         private static string RowText(object row, Type itemType, int index)
         {
@@ -448,18 +449,14 @@ namespace torneTec.Visualization.PropertyGrid
             }
 
             string text = row.ToString();
-            if (text != row.GetType().ToString())
-            {
-                return text;
-            }
-
             object view = RowView.Wrap(row, itemType);
             IEnumerable<string> values = TypeDescriptor.GetProperties(view, new Attribute[] { BrowsableAttribute.Yes })
                 .Cast<PropertyDescriptor>()
                 .OrderBy(property => property.Attributes[typeof(SortOrderAttribute)] is SortOrderAttribute order ? order.Order : int.MaxValue)
                 .ThenBy(property => property.Name)
-                .Select(property => Convert.ToString(property.GetValue(view)));
-            return string.Join("; ", values);
+                .Select(property => property.DisplayName + "=" + Convert.ToString(property.GetValue(view)));
+            string columns = string.Join("; ", values);
+            return text == row.GetType().ToString() ? columns : text + "  " + columns;
         }
 
         private class RowEntry
