@@ -80,6 +80,8 @@ namespace torneTec.PlatformObjects.Tests
             string removed = ((MPMemberItems)w.List.Item(0)).ProcessorName;
             w.RemoveRow(0);
             Assert.True(w.Complete);
+            Assert.True(w.Settings.IsValidEnumValue("MultiprocessorType", typeof(PlatformType), PlatformType.DS1202));
+            Assert.False(w.Settings.IsValidEnumValue("MultiprocessorType", typeof(PlatformType), PlatformType.DS1007));
             ((IWizardPane)w.General).WizardFinished();
 
             IAssignmentInfo assignment = w.F.Mp.AssignmentInfo;
