@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.Wizard;
+using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.Configuration;
@@ -22,9 +23,11 @@ namespace torneTec.PlatformObjects.Tests
             public UserControl General;
             public UserControl Members;
 
-            public Wizard(int members, bool variableDescriptions = false)
+            public Wizard(int members, bool variableDescriptions = false, System.Action<GroupFixture> project = null)
             {
                 F = new GroupFixture();
+                if (project != null)
+                    project(F);
                 F.MpDevice.SetProperty("AutoConfigurationEnabled", variableDescriptions ? 1 : 0);
                 if (members > 0)
                 {
@@ -115,6 +118,27 @@ namespace torneTec.PlatformObjects.Tests
             w.RemoveRow(0);
             w.RemoveRow(0);
             Assert.Equal(2, w.List.Count);
+        }
+
+        [Fact]
+        public void ChoosingARegisteredSystemWithFewerBoards_GivesOneRowPerBoard()
+        {
+            Wizard w = new Wizard(3, project: f =>
+            {
+                MPPlatform other = f.Host.Create(new MPPlatform(), "MP2");
+                IPmMultiprocessorRegisterInfo info = new MPRegisterInfo();
+                ((MPRegisterInfo)info).Create(f.Host, "MP2");
+                info.AddWithCustomName(PlatformType.DS1006, "R1");
+                info.AddWithCustomName(PlatformType.DS1006, "R2");
+                other.Register((IPlatformRegisterInfo)info);
+            });
+            string[] names = w.F.Mp.AssignmentInfo.Children.Select(c => c.ProcessorName).ToArray();
+            ComboBox systems = (ComboBox)w.General.Controls.Find("availableComboBox", true).Single();
+
+            systems.SelectedItem = systems.Items.Cast<object>().Single(i => i.ToString() == "MP2");
+
+            Assert.Equal(new[] { names[0], names[1] }, w.List.Members.Select(m => m.ProcessorName));
+            Assert.Equal(new[] { "0x300", "0x310" }, w.List.Members.Select(m => m.PortAddress));
         }
 
         [Fact]

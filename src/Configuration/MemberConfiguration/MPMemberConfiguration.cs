@@ -164,9 +164,13 @@ internal class MPMemberConfiguration
                 IEnumerable<string> enumerable = currentSystem2.AssignmentInfo.Children.Select((IAssignmentInfo x) => x.ProcessorName);
                 for (int k = 0; k < enumerable.Count(); k++)
                 {
-                    // Assumes the registered system has at least as many children as the
-                    // assignment; a missing child here causes a null dereference.
+                    // A registered system with fewer children than the assignment gives only as
+                    // many rows as it has children.
                     torneTec.InterfaceDefinitions.PlatformManagement.IPlatformRegisterInfo iPlatformRegisterInfo = ((IPlatformRegister)Coordinator.SelectedSystem).RegisterInfo.Children.ElementAtOrDefault(k);
+                    if (iPlatformRegisterInfo == null)
+                    {
+                        break;
+                    }
                     container.Members.Add(new MPMemberItems(container.Members)
                     {
                         PortAddress = FormatHelper.GetHexString(iPlatformRegisterInfo.PortAddress),
