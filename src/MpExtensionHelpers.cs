@@ -75,8 +75,8 @@ namespace torneTec.PlatformObjects
         {
             foreach (IPlatformObject platform in MpPlatforms)
             {
-                // A platform whose property can't be read yields "", so it only matches an empty
-                // Name; a non-string value comes back as null and would throw here.
+                // A platform whose property can't be read or holds no string yields "", so it only
+                // matches an empty Name.
                 if (MpExtensionHelpers.GetProcessorNameProperty(platform).ToLowerInvariant() == Name.ToLowerInvariant())
                 {
                     return false;
@@ -100,8 +100,8 @@ namespace torneTec.PlatformObjects
             object propValue;
             if (GetPlatformPropertyValue(thePlatform, "ProcessorName", out propValue))
             {
-                // "as" gives null when the stored value is not a string.
-                processorName = propValue as string;
+                // A stored value that is not a string gives "" as well.
+                processorName = propValue as string ?? "";
             }
             return processorName;
         }

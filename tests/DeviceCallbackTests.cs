@@ -51,6 +51,10 @@ namespace torneTec.PlatformObjects.Tests
             Assert.Same(board, f.Mp.Platforms.Item(0));
             Assert.Same(board.Device, f.MpDevice.Members["Board1"]);
             Assert.Equal(PlatformType.DS1006, f.Mp.SystemType);
+            var unnamed = f.Board("Board2");
+            unnamed.BoardDevice.SetProperty("ProcessorName", null);
+            ((IMPGroupDataSink)f.Mp).AddPlatform(unnamed);
+            Assert.Same(unnamed, f.Mp.Platforms.Item(1));
             Assert.Throws<NullReferenceException>(() => ((IMPGroupDataSink)f.Mp).AddPlatform(null));
             Assert.Throws<ArgumentException>(() => ((IMPGroupDataSink)f.Mp).AddPlatform("no platform"));
         }
