@@ -260,12 +260,13 @@ namespace torneTec.PlatformObjects
         {
             if (IsValidMPPlatformType(PlatformType))
             {
+                MPAssignmentInfo prototypeInfo = null;
                 try
                 {
                     // The prototype is rebuilt from the boards currently in the MP platform. Port
                     // addresses and processor names are picked against this list, not against
                     // m_activePlatforms.
-                    MPAssignmentInfo prototypeInfo = GenerateMpAssignmentInfoFromMpPlatform(m_MpPlatform);
+                    prototypeInfo = GenerateMpAssignmentInfoFromMpPlatform(m_MpPlatform);
                     AssignmentMode prototypeMode = AssignmentMode.FCFW;
                     // This will be the register info of the new MpPlatform
                     PlatformRegisterInfo RegInfo = new PlatformRegisterInfo();
@@ -312,7 +313,14 @@ namespace torneTec.PlatformObjects
                     prototypeInfo.Add(assignment);
                     m_MpPlatform.SetAssignmentInfo(prototypeInfo);
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    // The temporary one-board assignment gives way to the members' own, and the
+                    // failure reaches the caller.
+                    if (prototypeInfo != null)
+                        m_MpPlatform.SetAssignmentInfo(prototypeInfo);
+                    throw;
+                }
             }
             else
             {
@@ -508,8 +516,10 @@ namespace torneTec.PlatformObjects
             m_activePlatforms.Insert(index, NewPlatform);
             // The removal is announced before the insertion, matching the order of the list
             // changes.
-            PlatformRemoved(this, new CollectionEventArgs(platform));
-            PlatformInserted(this, new CollectionEventArgs(NewPlatform));
+            if (PlatformRemoved != null)
+                PlatformRemoved(this, new CollectionEventArgs(platform));
+            if (PlatformInserted != null)
+                PlatformInserted(this, new CollectionEventArgs(NewPlatform));
             return true;
         }
 
@@ -739,9 +749,14 @@ namespace torneTec.PlatformObjects
                 // Handlers therefore see the list without it.
                 IPlatformObject lds = m_activePlatforms[0];
                 m_activePlatforms.RemoveAt(0);
-                PlatformRemoved(this, new CollectionEventArgs(lds));
+                if (PlatformRemoved != null)
+                    PlatformRemoved(this, new CollectionEventArgs(lds));
                 lds.Dispose();
             }
+            // Hidden boards belong to the collection as well.
+            foreach (IPlatformObject lds in m_shadowPlatforms)
+                lds.Dispose();
+            m_shadowPlatforms.Clear();
         }
         #endregion
 
@@ -752,7 +767,8 @@ namespace torneTec.PlatformObjects
                 // Out-of-range positions, including -1, return false without raising an event.
                 IPlatformObject lds = m_activePlatforms[i];
                 m_activePlatforms.RemoveAt(i);
-                PlatformRemoved(this, new CollectionEventArgs(lds));
+                if (PlatformRemoved != null)
+                    PlatformRemoved(this, new CollectionEventArgs(lds));
                 return true;
             }
             else return false;
@@ -779,7 +795,8 @@ namespace torneTec.PlatformObjects
             {
                 m_shadowPlatforms.Add(pf);
                 m_activePlatforms.Remove(pf);
-                SetPlatformVisibility(m_MpPlatform, new SetVisibilityEventArgs(pf, false));
+                if (SetPlatformVisibility != null)
+                    SetPlatformVisibility(m_MpPlatform, new SetVisibilityEventArgs(pf, false));
                 return true;
             }
             return false;
@@ -801,7 +818,8 @@ namespace torneTec.PlatformObjects
             // The restored board is appended at the end, not returned to its old position.
             m_activePlatforms.Add(pf);
             m_shadowPlatforms.Remove(pf);
-            SetPlatformVisibility(m_MpPlatform, new SetVisibilityEventArgs(pf, true));
+            if (SetPlatformVisibility != null)
+                SetPlatformVisibility(m_MpPlatform, new SetVisibilityEventArgs(pf, true));
             return true;
         }
 

@@ -77,6 +77,16 @@ namespace torneTec.PlatformObjects.Tests
             Assert.Empty(f.Group.GetChildren(ChildrenSelection.ExistingOnes));
             Assert.False(f.Host.IsHidden("B1"));
             Assert.True(f.Host.IsHidden("B2"));
+
+            // A group that the host has created but not yet put into its project: nobody listens.
+            MPPlatform alone = new MPPlatform();
+            alone.Create(f.Host, "MP2");
+            IMPGroupDataSink aloneSink = alone;
+            aloneSink.AddPlatform(f.Board("C1"));
+            Assert.Equal(0, aloneSink.SetMemberVisibilityState("C1", 0));
+            Assert.Equal(0, alone.Platforms.Count);
+            Assert.Equal(0, aloneSink.SetMemberVisibilityState("C1", 1));
+            Assert.Equal(1, alone.Platforms.Count);
         }
     }
 }
