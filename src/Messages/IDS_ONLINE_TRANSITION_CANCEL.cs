@@ -11,7 +11,8 @@ namespace torneTec.PlatformObjects.Messages
         /// <summary>
         /// Constructor. Sets the parameters of the message handling (module number, sub module number, message code and dialog format)
         /// </summary>
-        public IDS_ONLINE_TRANSITION_CANCEL()
+        /// <param name="param1">Parameter which is attached at the message. In this case: the device name</param>
+        public IDS_ONLINE_TRANSITION_CANCEL(string param1)
             : base(Severity.Warning)
         {
             // Shared group identity. Severity.Warning is used for the cancelled transition into
@@ -19,9 +20,11 @@ namespace torneTec.PlatformObjects.Messages
             this.ModuleName = "MPDeviceGroup";
             this.MainModuleNumber = 6;
             this.SubModuleNumber = 300;
-            // Code 51 identifies this message. The constructor attaches no parameters.
+            // Code 51 identifies this message.
             this.MessageCode = 51;
             this.DialogFormat = DialogFormat.Question;
+            // The device name fills the text's placeholder.
+            this.AddParameter(param1);
         }
     }
 }

@@ -3,7 +3,7 @@ namespace torneTec.PlatformObjects.Messages
     using torneTec.Common.MessageHandler;
 
     /// <summary>
-    /// Message with one parameter, the board type, under code 17 of sub module 300.
+    /// Message with one parameter, the board type, under code 18 of sub module 300.
     /// </summary>
     public class IDS_TOPOLOGY_CORRUPTDATA : BaseMessage
     {
@@ -17,8 +17,9 @@ namespace torneTec.PlatformObjects.Messages
             this.ModuleName = "MPDeviceGroup";
             this.MainModuleNumber = 6;
             this.SubModuleNumber = 300;
-            // Code 17 identifies this message within the shared group identity.
-            this.MessageCode = 17;
+            // Code 18 identifies this message within the shared group identity; code 17 is the
+            // question of IDS_TOPOLOGY_RUNNINGAPPS.
+            this.MessageCode = 18;
             this.DialogFormat = DialogFormat.Question;
             // The board type is the only parameter attached.
             this.AddParameter(param1);

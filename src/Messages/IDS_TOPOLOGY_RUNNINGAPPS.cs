@@ -19,9 +19,9 @@ namespace torneTec.PlatformObjects.Messages
             this.ModuleName = "MPDeviceGroup";
             this.MainModuleNumber = 6;
             this.SubModuleNumber = 300;
-            // Code 18 identifies the question asked before a topology check while applications are
-            // running.
-            this.MessageCode = 18;
+            // Code 17 identifies the question asked before a topology check while applications are
+            // running: text 16801, as code 16 is text 16800.
+            this.MessageCode = 17;
             this.DialogFormat = DialogFormat.Question;
         }
     }
