@@ -953,11 +953,14 @@ namespace torneTec.PlatformObjects
 
         int IMPGroupDataSink.RebuildAssignmentInfoFromCurrentConfiguration()
         {
-            (AssignmentInfo as MPAssignmentInfo).ClearChildren();
+            // Read once and set back: without a set configuration each read builds a new object.
+            IAssignmentInfo assignmentInfo = AssignmentInfo;
+            (assignmentInfo as MPAssignmentInfo).ClearChildren();
             foreach (IPlatformObject platform in Platforms)
             {
-                AssignmentInfo.Add((platform as IPlatformAssignment).AssignmentInfo);
+                assignmentInfo.Add((platform as IPlatformAssignment).AssignmentInfo);
             }
+            AssignmentInfo = assignmentInfo;
             return 0;
         }
 
@@ -1215,6 +1218,7 @@ namespace torneTec.PlatformObjects
                     MessageWrapper.Submit(new Messages.IDS_PLATFORM_REMOVE_FAILED(e.Platform.PoName));
                 }
             }
+            DisconnectFromMemberEvents(e.Platform);
             Update((int)UpdateFlags.DEVICE_PLATFORM_COLLECTION_CHANGED);
         }
         private void OnPlatformInserted(object sender, CollectionEventArgs e)
@@ -1267,6 +1271,18 @@ namespace torneTec.PlatformObjects
                 connectionEvent.PlatformUnplugged += new EventHandler<EventArgs>(Member_PlatformUnplugged);
             }
 
+        }
+
+        private void DisconnectFromMemberEvents(object memberPlatform)
+        {
+            IConnectionEvents connectionEvent = memberPlatform as IConnectionEvents;
+            if (connectionEvent != null)
+            {
+                connectionEvent.PlatformConnected -= new EventHandler<EventArgs>(Member_PlatformConnected);
+                connectionEvent.PlatformDisconnected -= new EventHandler<EventArgs>(Member_PlatformDisconnected);
+                connectionEvent.PlatformPlugged -= new EventHandler<EventArgs>(Member_PlatformPlugged);
+                connectionEvent.PlatformUnplugged -= new EventHandler<EventArgs>(Member_PlatformUnplugged);
+            }
         }
 
         private void Member_PlatformUnplugged(object sender, EventArgs e)

@@ -140,9 +140,8 @@ namespace torneTec.PlatformObjects
                 SetProcessorName(value);
                 if (m_DataChanged != null)
                 {
-                    // Strings stored in object slots are compared by reference here, so an equal
-                    // but separately built string can still raise the event.
-                    if (theArgs.NewValue != theArgs.OldValue)
+                    // The values are compared by value, so an equal name raises no event.
+                    if (!object.Equals(theArgs.NewValue, theArgs.OldValue))
                         m_DataChanged(this, theArgs);
                 }
             }
@@ -258,9 +257,9 @@ namespace torneTec.PlatformObjects
                 }
                 if (m_DataChanged != null)
                 {
-                    // Reference comparison of boxed strings applies here as well, because the
-                    // getter and the parse branch each build a new string.
-                    if (theArgs.OldValue != theArgs.NewValue)
+                    // Compared by value, because the getter and the parse branch each build a new
+                    // string.
+                    if (!object.Equals(theArgs.OldValue, theArgs.NewValue))
                         m_DataChanged(this, theArgs);
                 }
             }
@@ -405,9 +404,7 @@ namespace torneTec.PlatformObjects
             {
                 return m_ConnectionType;
             }
-            // Enum values are boxed into object slots, so the != check compares references and is
-            // always true. Every assignment therefore raises the event, even when the value is
-            // unchanged.
+            // The boxed enum values are compared by value, so only a real change raises the event.
             set
             {
                 DataChangedEventArgs theArgs = new DataChangedEventArgs("ConnectionType");
@@ -416,7 +413,7 @@ namespace torneTec.PlatformObjects
                 theArgs.NewValue = value;
                 if (m_DataChanged != null)
                 {
-                    if (theArgs.NewValue != theArgs.OldValue)
+                    if (!object.Equals(theArgs.NewValue, theArgs.OldValue))
                         m_DataChanged(this, theArgs);
                 }
             }
@@ -466,7 +463,7 @@ namespace torneTec.PlatformObjects
                     theArgs.NewValue = value;
                     if (m_DataChanged != null)
                     {
-                        if (theArgs.NewValue != theArgs.OldValue)
+                        if (!object.Equals(theArgs.NewValue, theArgs.OldValue))
                             m_DataChanged(this, theArgs);
                     }
                     // Every valid non-default entry is added to the persisted recent-clients list,

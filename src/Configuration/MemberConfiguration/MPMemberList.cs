@@ -81,7 +81,7 @@ public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectio
     public event EventHandler ListChanged;
 
     /// <summary>
-    /// Subscribes to the item so its edits reach listeners; Remove does not unsubscribe.
+    /// Subscribes to the item so its edits reach listeners; Remove and Clear unsubscribe.
     /// </summary>
     public void Add(MPMemberItems item)
     {
@@ -98,12 +98,17 @@ public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectio
     public bool Remove(MPMemberItems item)
     {
         bool result = Members.Remove(item);
+        if (result)
+        {
+            item.ObjectChanged -= item_ObjectChanged;
+        }
         OnListChanged();
         return result;
     }
 
     public void Clear()
     {
+        Members.ForEach(x => x.ObjectChanged -= item_ObjectChanged);
         Members.Clear();
         OnListChanged();
     }
