@@ -688,7 +688,7 @@ namespace torneTec.PlatformObjects
                 ConfigureMultiProcControlModel model = new ConfigureMultiProcControlModel(this, FeatureManager);
                 ConfigureMulitiProcControlController controller = new ConfigureMulitiProcControlController(this, control, model, FeatureManager);
                 returnArray[0] = control;
-                returnArray[1] = this as IPlatformObject;
+                returnArray[1] = this;
 
                 return returnArray;
             }
@@ -742,10 +742,8 @@ namespace torneTec.PlatformObjects
             if (Platforms.ContainsKey(childsName))
                 return Platforms.Item(childsName);
 
-            IPlatformObject result = ((MPPlatformCollection)Platforms).ShadowPlatforms.Find(
+            return ((MPPlatformCollection)Platforms).ShadowPlatforms.Find(
                 delegate(IPlatformObject x) { return x.PoExperimentName == childsName; });
-
-            return result;
         }
 
         IPlatformObject[] IPlatformGroup.GetChildren()
@@ -1006,10 +1004,10 @@ namespace torneTec.PlatformObjects
         {
             get
             {
-                object mpSytemType = null;
-                base.GetDevicePropertyValue("MPSystemType", out mpSytemType);
-                if (MPPlatformCollection.isValidMPDeviceType(mpSytemType))
-                    return MPPlatformCollection.ConvertDeviceType(mpSytemType);
+                object mpSystemType = null;
+                base.GetDevicePropertyValue("MPSystemType", out mpSystemType);
+                if (MPPlatformCollection.isValidMPDeviceType(mpSystemType))
+                    return MPPlatformCollection.ConvertDeviceType(mpSystemType);
                 else
                     return PlatformType.Unknown;
             }
@@ -1201,7 +1199,7 @@ namespace torneTec.PlatformObjects
         {
             if (ChildRemoved != null)
             {
-                ChildRemoved((IPlatformObject)this, e.Platform);
+                ChildRemoved(this, e.Platform);
             }
             IMPDeviceGroup devGroup = this.Device as IMPDeviceGroup;
             if (null != e.Platform && devGroup != null)
@@ -1254,7 +1252,7 @@ namespace torneTec.PlatformObjects
 
             if (ChildAdded != null)
             {
-                if (sendAddChildEvent) ChildAdded((IPlatformObject)this, e.Platform);
+                if (sendAddChildEvent) ChildAdded(this, e.Platform);
             }
 
             Update((int)UpdateFlags.DEVICE_PLATFORM_COLLECTION_CHANGED);
@@ -1312,12 +1310,11 @@ namespace torneTec.PlatformObjects
         /// </summary>
         private void ForwardEvent<T>(object sender, EventHandler<T> evt, T eventArgs) where T : EventArgs
         {
-            // Copying to a local means that handlers removed during invocation do not affect this
-            // call.
-            EventHandler<T> evtHandler = evt;
-            if (evtHandler != null)
+            // The caller passes the event's current delegate, so handlers removed during
+            // invocation do not affect this call.
+            if (evt != null)
             {
-                foreach (Delegate item in evtHandler.GetInvocationList())
+                foreach (Delegate item in evt.GetInvocationList())
                 {
                     EventHandler<T> invokable = (EventHandler<T>)item;
                     try
@@ -1379,9 +1376,9 @@ namespace torneTec.PlatformObjects
 
         public void RemoveHiddenPlatform(string platformName)
         {
-            IPlatformObjectAccess appropriatePlatform = FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
-            if (appropriatePlatform != null)
-                appropriatePlatform.RemoveHiddenPlatformObject(platformName);
+            IPlatformObjectAccess platformAccess = FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
+            if (platformAccess != null)
+                platformAccess.RemoveHiddenPlatformObject(platformName);
         }
         #endregion
 
@@ -1510,23 +1507,22 @@ namespace torneTec.PlatformObjects
         public override object GetPlatformObjectByName(string name, string type)
         {
             char[] delimiters = { '[', ']' };
-            string[] result = null;
-            result = type.Split(delimiters);
+            string[] typeParts = type.Split(delimiters);
 
             // A type of the form "x[member]rest" splits into three parts. The lookup is then
             // delegated to the member whose name is in the brackets. For example, "A[P1]B" looks
             // up B in member P1. Any other shape falls back to the base.
-            if (result.Length == 3)
+            if (typeParts.Length == 3)
             {
                 foreach (IPlatformObject po in Platforms)
                 {
 
-                    if (po.PoName == result[1])
+                    if (po.PoName == typeParts[1])
                     {
                         // A matching member that is not a DeviceExtensionBase makes deb null and
                         // throws.
                         DeviceExtensionBase deb = po as DeviceExtensionBase;
-                        return deb.GetPlatformObjectByName(name, result[2]);
+                        return deb.GetPlatformObjectByName(name, typeParts[2]);
                     }
 
                 }
@@ -1575,20 +1571,20 @@ namespace torneTec.PlatformObjects
                         return result;
                     }
 
-                    AssignmentInfo result2 = new MPAssignmentInfo();
-                    result2.Mode = AssignmentMode.Automated;
-                    result2.TopologyCheck = GeneralSettings.EnableTopologyCheck;
+                    AssignmentInfo membersAssignment = new MPAssignmentInfo();
+                    membersAssignment.Mode = AssignmentMode.Automated;
+                    membersAssignment.TopologyCheck = GeneralSettings.EnableTopologyCheck;
 
                     if (m_MPPlatformCollection.Count > 0)
                     {
                         foreach (IPlatformObject platform in m_MPPlatformCollection)
                         {
-                            result2.Add(((IPlatformAssignment)platform).AssignmentInfo);
+                            membersAssignment.Add(((IPlatformAssignment)platform).AssignmentInfo);
                         }
                     }
 
 
-                    return result2;
+                    return membersAssignment;
                 }
             }
             set
@@ -1874,11 +1870,10 @@ namespace torneTec.PlatformObjects
                     m_AssignmentInfoCurrentConfig.TopologyCheck = Convert.ToBoolean((int)enableTopologyCheckValue);
                 }
 
-                string processorNameName = PlatformPropertyNames.ProcessorName;
                 foreach (IPlatformRegisterInfo currentUnit in currentInfo.Children)
                 {
                     object processorNameValue;
-                    if (currentUnit.Configuration.TryGetValue(processorNameName, out processorNameValue))
+                    if (currentUnit.Configuration.TryGetValue(PlatformPropertyNames.ProcessorName, out processorNameValue))
                     {
                         // The existing child entry is matched by processor name, not by serial
                         // number. Entries without a processor name never match.
@@ -1913,7 +1908,7 @@ namespace torneTec.PlatformObjects
                         }
 
 
-                        // The three cases are as follows. With no existing entry, the live
+                        // The cases are as follows. With no existing entry, the live
                         // member's assignment is added. With both an entry and a live member, the
                         // entry copies from the member. With only an entry, it is filled from the
                         // register info. With neither, nothing changes.
@@ -2058,8 +2053,7 @@ namespace torneTec.PlatformObjects
             }
             else
             {
-                IRealTimeApplication appLoaded = new torneTec.PlatformObjects.RDV.RealTimeApplication(this);
-                return appLoaded;
+                return new torneTec.PlatformObjects.RDV.RealTimeApplication(this);
             }
 
             return null;
@@ -2193,8 +2187,7 @@ namespace torneTec.PlatformObjects
         private void AppendNodesToPlatform(XmlNode mpNode)
         {
             XmlNode subModuleNode = mpNode.OwnerDocument.CreateNode(XmlNodeType.Element, "SubModuleNumber", null);
-            // ToString never returns null, so the submodule number is always written.
-            subModuleNode.InnerText = m_siSubModuleNumber.ToString() != null ? m_siSubModuleNumber.ToString() : string.Empty;
+            subModuleNode.InnerText = m_siSubModuleNumber.ToString();
             mpNode.AppendChild(subModuleNode);
 
             XmlNode activeNode = mpNode.OwnerDocument.CreateNode(XmlNodeType.Element, "Active", null);
