@@ -214,12 +214,12 @@ namespace torneTec.PlatformObjects
     {
       get
       {
-        object retValue;
+        object topologyCheckValue;
         bool retVal = false;
-        MpExtensionHelpers.GetPlatformPropertyValue(this.m_device, "EnableTopologyCheck", out retValue);
+        MpExtensionHelpers.GetPlatformPropertyValue(this.m_device, "EnableTopologyCheck", out topologyCheckValue);
         // The platform stores the flag as an int; only exactly 1 reads as true, so a missing value
         // or any other number reads as false.
-        if (retValue != null && ((int)retValue) == 1)
+        if (topologyCheckValue != null && ((int)topologyCheckValue) == 1)
         { retVal = true; }
         return retVal;
       }

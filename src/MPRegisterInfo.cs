@@ -52,8 +52,7 @@ namespace torneTec.PlatformObjects
 
     public override bool Create(object featureManager, object configuration)
     {
-      bool retval = false;
-      retval = base.Create(featureManager, configuration);
+      bool retval = base.Create(featureManager, configuration);
 
       m_RegisterInfos = new PlatformManagement.PlatformObjects.RegisterInfo.RegisterInfoCollection();
       // Seeds the platform configuration with the current topology flag; the TopologyCheck setter
@@ -128,25 +127,23 @@ namespace torneTec.PlatformObjects
         throw new System.Runtime.InteropServices.COMException(string.Format(RDVResources.IDS_EXCEPTION_MP_UNABLE_TO_ADD_TYPE_MISSMATCH, m_MPMemberType, platformtype));
       }
 
-      IPlatformObject registerInfo = null;
       // A null result is still added to the collection and returned, with no address or name set.
-      registerInfo = this.PlatformObjectAccessInt.CreatePlatformRegisterInfo(m_MPMemberType, "");
+      IPlatformObject registerInfo = this.PlatformObjectAccessInt.CreatePlatformRegisterInfo(m_MPMemberType, "");
       if (registerInfo != null)
       {
         (registerInfo as RegisterInfoBase).Parent = this;
         (registerInfo as RegisterInfoBase).ConnectionTypeInternal = this.ConnectionTypeInternal;
         (registerInfo as RegisterInfoBase).NetClientInternal = this.NetClientInternal;
 
-        int index = 0;
         // Moves the address up in steps of 0x10 until it is free, at most 80 times; if all 80
         // tried are taken, the last address is kept even though it is in use.
-        for (index = 0; index < 80; index++)
+        for (int index = 0; index < 80; index++)
         {
-          if (m_RegisterInfos.Contains(((registerInfo as RegisterInfoBase) as PlatformRegisterInfo).PortAddress) == false)
+          if (m_RegisterInfos.Contains((registerInfo as PlatformRegisterInfo).PortAddress) == false)
           {
             break;
           }
-          ((registerInfo as RegisterInfoBase) as PlatformRegisterInfo).PortAddress = ((registerInfo as RegisterInfoBase) as PlatformRegisterInfo).PortAddress + 0x10;
+          (registerInfo as PlatformRegisterInfo).PortAddress = (registerInfo as PlatformRegisterInfo).PortAddress + 0x10;
         }
 
         #region processor-name

@@ -64,8 +64,7 @@ namespace torneTec.PlatformObjects
         /// </summary>
         public static bool IsValidMPPlatformType(PlatformType platformType)
         {
-            PlatformType i = platformType;
-            switch (i)
+            switch (platformType)
             {
                 case PlatformType.DS1006:
                     return true;
@@ -83,8 +82,7 @@ namespace torneTec.PlatformObjects
         {
             try
             {
-                DeviceTypes i = (DeviceTypes)dtype;
-                switch (i)
+                switch ((DeviceTypes)dtype)
                 {
                     case DeviceTypes.DS1006:
                         return true;
@@ -103,8 +101,7 @@ namespace torneTec.PlatformObjects
         {
             try
             {
-                DeviceTypes i = (DeviceTypes)dType;
-                switch (i)
+                switch ((DeviceTypes)dType)
                 {
                     case DeviceTypes.DS1006:
                         return PlatformType.DS1006;
@@ -118,8 +115,7 @@ namespace torneTec.PlatformObjects
 
         public static DeviceTypes ConvertPlatformType(PlatformType platformType)
         {
-            PlatformType i = platformType;
-            switch (i)
+            switch (platformType)
             {
                 case PlatformType.DS1006:
                     return DeviceTypes.DS1006;
@@ -137,8 +133,7 @@ namespace torneTec.PlatformObjects
         /// </summary>
         public IPlatformObject ItemByName(string name)
         {
-            IPlatformObject result = null;
-            result = GetChildByProcessorName(name);
+            IPlatformObject result = GetChildByProcessorName(name);
             if (result != null)
                 return result;
             result = GetChildByPoExperimentName(name);
@@ -233,11 +228,11 @@ namespace torneTec.PlatformObjects
                     processorName = MpExtensionHelpers.CreateFreeDefaultProcessorName(this);
                     MpExtensionHelpers.SetProcessorNameProperty(NewMember, processorName);
                 }
-                object curA;
-                NewMember.GetProperty((PlatformProperty)PlatformPropertyID.AssignmentMode, out curA);
+                object currentMode;
+                NewMember.GetProperty((PlatformProperty)PlatformPropertyID.AssignmentMode, out currentMode);
                 // A UserDefined assignment mode is not carried into the multiprocessor system.
                 // Such a board is switched to FCFW, and any other mode is kept.
-                if (object.Equals(AssignmentMode.UserDefined, curA))
+                if (object.Equals(AssignmentMode.UserDefined, currentMode))
                 {
                     NewMember.SetProperty((PlatformProperty)PlatformPropertyID.AssignmentMode, AssignmentMode.FCFW);
                 }
@@ -343,10 +338,10 @@ namespace torneTec.PlatformObjects
             RegInfo.PlatformType = PlatformType.MultiProcessor.ToString();
             RegInfo.DisplayName = theMpPlatform.DisplayName;
             RegInfo.Name = theMpPlatform.Name;
-            object o = null;
-            MpExtensionHelpers.GetPlatformPropertyValue(theMpPlatform, "EnableTopologyCheck", out o);
+            object topologyCheckValue = null;
+            MpExtensionHelpers.GetPlatformPropertyValue(theMpPlatform, "EnableTopologyCheck", out topologyCheckValue);
             // The property value must be a boxed int. Any other type makes this cast throw.
-            int enableTopologyCheck = (int)o;
+            int enableTopologyCheck = (int)topologyCheckValue;
             RegInfo.Configuration.Add("EnableTopologyCheck", enableTopologyCheck);
             bool firstPart = false;
             // This will be the assignment info for the new MP-Platform, we will return this later and also add all MP sub platforms in it
@@ -526,11 +521,9 @@ namespace torneTec.PlatformObjects
         public bool UpdateKey(IPlatformObject ExistingPlatform, string NewKey)
         {
             // set new processor name property, this can fail if the name is not unique
-            bool setOk = true;
             // Returns the helper's result. False means the name was not accepted, for example
             // because it was not unique.
-            setOk = MpExtensionHelpers.SetProcessorNameProperty(ExistingPlatform, NewKey);
-            return setOk;
+            return MpExtensionHelpers.SetProcessorNameProperty(ExistingPlatform, NewKey);
         }
 
         /// <summary>
@@ -562,13 +555,12 @@ namespace torneTec.PlatformObjects
             this.CheckConfigurationType();
             this.CheckPlatformType(PlatformType);
 
-            IPlatformObject newPlatform = ((IPlatformObjectGroup)this).Add(PlatformType);
-            return newPlatform;
+            return ((IPlatformObjectGroup)this).Add(PlatformType);
         }
 
         private bool Contains(object Index)
         {
-            return ((IPlatformObjectGroup)this).ContainsKey((string)Index);
+            return ContainsKey((string)Index);
         }
 
         public object Item(object Index)
@@ -709,8 +701,8 @@ namespace torneTec.PlatformObjects
 
         private void CheckConfigurationType()
         {
-            // Changing boards is rejected while ConfigurationMode is 1.
-            if (m_mpConfig.ConfigurationMode == 1)
+            // Changing boards is rejected while ConfigurationMode is SdfContent.
+            if (m_mpConfig.ConfigurationMode == AllPlatformConfigurationModes.SdfContent)
             {
                 throw new COMException(torneTec.PlatformObjects.RDV.Resources.RDVResources.IDS_EXCEPTION_MP_UNABLE_TO_REMOVE_DEV_VARDESC_ADDED);
             }
@@ -776,14 +768,13 @@ namespace torneTec.PlatformObjects
 
         private bool RemoveByName(string name)
         {
-            bool bRetVal = false;
             IPlatformObject lds = ItemByName(name);
             // A name that matches nothing gives null, which List.Remove does not find, so the
             // result is false.
-            bRetVal = m_activePlatforms.Remove(lds);
-            if ((bRetVal) && (PlatformRemoved != null))
+            bool removed = m_activePlatforms.Remove(lds);
+            if ((removed) && (PlatformRemoved != null))
                 PlatformRemoved(this, new CollectionEventArgs(lds));
-            return bRetVal;
+            return removed;
         }
 
         public bool MovePlatformToShadowCollection(string PlatformName)
@@ -846,8 +837,7 @@ namespace torneTec.PlatformObjects
 
         ICommonPlatform IPlatformCollection.Item(object index)
         {
-            ICommonPlatform CommonPlatform = Item(index) as ICommonPlatform;
-            return CommonPlatform;
+            return Item(index) as ICommonPlatform;
         }
 
 
