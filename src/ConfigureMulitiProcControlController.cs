@@ -108,7 +108,7 @@ namespace torneTec.PlatformObjects
             m_theView.ProcessorNameChangedFunctor = ProcessorNameChangedHandler;
 
             // only able to go to next pane when the configuration is valid
-            m_theView.WizardInhibitNextPageFunctor = InhibitNextPane;
+            m_theView.WizardInhibitNextPageFunctor = IsNextPaneAllowed;
 
             // initial settings -> group address, port address 
             m_theView.ShowGroupAssignment(true);
@@ -512,10 +512,10 @@ namespace torneTec.PlatformObjects
 
         #region next pane control
         /// <summary>
-        /// Is switch to next wizard page inhibited?
+        /// Is switch to next wizard page allowed?
         /// </summary>
-        /// <returns>True if inhibitted; otherwise false</returns>
-        private bool InhibitNextPane()
+        /// <returns>True if allowed; otherwise false</returns>
+        private bool IsNextPaneAllowed()
         {
             // Starts true and turns false on any failing check; each failing check shows its own
             // message before returning.
@@ -642,7 +642,7 @@ namespace torneTec.PlatformObjects
                 IEnumerable<MpGroupMemberDialogObject> dataObjectsWithPortAddress = dataObjects.Where(x => x.PortAddressAsInt != 0);
                 // Names are compared across all members, including those without a port.
                 IEnumerable<MpGroupMemberDialogObject> distinctObjectsWithName     = dataObjects.Distinct(new MpGroupMemberDialogObjectNameComparer());
-                IEnumerable<MpGroupMemberDialogObject> distinctObjectsWithPort     = dataObjectsWithPortAddress.Distinct<MpGroupMemberDialogObject>(new MpGroupMemberDialogObjectPortComparer());
+                IEnumerable<MpGroupMemberDialogObject> distinctObjectsWithPort     = dataObjectsWithPortAddress.Distinct(new MpGroupMemberDialogObjectPortComparer());
 
                 // check for duplicate names or port addresses
                 // show message

@@ -142,14 +142,12 @@ namespace torneTec.PlatformObjects
 			m_CurrenTopologyCheckSetting = SomeMpPlatform.GeneralSettings.EnableTopologyCheck;
 
 			// override state activ to be sure to use the assigned device
-			var platformAssignment = (SomeMpPlatform as IPlatformAssignment);
-
 			// override state can only be set if it is an assignable platform
 			if (SomeMpPlatform.IsAssignablePlatform(m_theFeatureManager))
 			{
 				// Assigning with UseEqualPlatform from the platform's own register info forces the
 				// override state before the members are read.
-				platformAssignment.AssignFromRegisterInfo(AssignmentMode.UseEqualPlatform, ((IPlatformRegister)SomeMpPlatform).RegisterInfo);
+				SomeMpPlatform.AssignFromRegisterInfo(AssignmentMode.UseEqualPlatform, SomeMpPlatform.RegisterInfo);
 			}
 
 
@@ -172,7 +170,7 @@ namespace torneTec.PlatformObjects
 			foreach (IPlatformObject reference in theReferenceMpConfig.Platforms)
 			{
 				MpGroupMemberDialogObject TempMemberEntry = new MpGroupMemberDialogObject();
-				TempMemberEntry.ProcessorName = (string) MpExtensionHelpers.GetProcessorNameProperty(reference);
+				TempMemberEntry.ProcessorName = MpExtensionHelpers.GetProcessorNameProperty(reference);
 
 				// Extract assignment infos
 				IAssignmentInfo TempAssignmentInfo;
@@ -186,10 +184,10 @@ namespace torneTec.PlatformObjects
 					TempMemberEntry.NetClient      = TempAssignmentInfo.NetClient;
 					TempMemberEntry.PortAddress    = FormatHelper.GetHexString(TempAssignmentInfo.PortAddress);
 					TempMemberEntry.BoardName      = string.IsNullOrEmpty(TempAssignmentInfo.BoardName) ?
-														(string) RDVResources.IDS_DEFAULT_VALUE :
+														RDVResources.IDS_DEFAULT_VALUE :
 														TempAssignmentInfo.BoardName;
 					TempMemberEntry.SerialNumber   = string.IsNullOrEmpty(TempAssignmentInfo.SerialNumber) ?
-														(string) RDVResources.IDS_DEFAULT_VALUE :
+														RDVResources.IDS_DEFAULT_VALUE :
 														TempAssignmentInfo.SerialNumber;
 					TempMemberEntry.Platform = reference;
 
@@ -253,7 +251,7 @@ namespace torneTec.PlatformObjects
 						for (int counter = 0; counter < m_mpMembers.Count; counter++)
 						{
 							m_mpMembers.ElementAt(counter).ProcessorName =
-							(string)MpExtensionHelpers.GetProcessorNameProperty(theSourceMpConfig.Platforms.Item(counter));
+							MpExtensionHelpers.GetProcessorNameProperty(theSourceMpConfig.Platforms.Item(counter));
 
 						}
 
@@ -277,7 +275,7 @@ namespace torneTec.PlatformObjects
 		public int GetNextUnusedDefaultPortAddress()
 		{
 			List<int> portAddresses = new List<int>();
-			int counter = 0x300;
+			int portAddress = 0x300;
 			bool valueFound = false;
 			// get current port addresses
 
@@ -286,12 +284,12 @@ namespace torneTec.PlatformObjects
 
 			while (!valueFound)
 			{
-				if (portAddresses.Contains(counter))
-					counter += 0x10;
+				if (portAddresses.Contains(portAddress))
+					portAddress += 0x10;
 				else
 					valueFound = true;
 			}
-			return counter;
+			return portAddress;
 		}
 
 		private string CreateFreeDefaultProcessorName()
@@ -607,16 +605,11 @@ namespace torneTec.PlatformObjects
 
 			public override string ToString()
 			{
-				string ret;
-
 				// Shows the device name followed by its processor name in parentheses.
 				var tmpdev = m_MemberPlatform.PoInternalInterfaces as torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.IDeviceProperties;
 				object val;
 				tmpdev.GetProperty("ProcessorName", out val);
-				var s = val.ToString();
-				ret = m_deviceName + " (" + s + ")";
-
-				return ret;
+				return m_deviceName + " (" + val.ToString() + ")";
 			}
 
 			[Browsable(false)]

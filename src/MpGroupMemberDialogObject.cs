@@ -149,14 +149,13 @@ namespace torneTec.PlatformObjects
 
         public void SetProcessorName(object ProcessorName)
         {
-            String theValue = ProcessorName as String;
-            this.m_ProcessorName = theValue;
+            this.m_ProcessorName = ProcessorName as String;
         }
 
         [Browsable(true)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_ASSIGNMENT_MODE", "torneTec.PlatformObjects.RDV.Resources.RDVResources", "torneTec.PlatformBase")]
         [Editor(typeof(RestrictedEnumUITypeEditor), typeof(UITypeEditor))]
-        [global::torneTec.Visualization.HelpID(50384909)]
+        [HelpID(50384909)]
         [SortOrder(400)]
         [LocalizableDescription("IDS_DESCRIPTION_ASSIGNMENT_MODE", "torneTec.PlatformObjects.RDV.Resources.RDVResources", "torneTec.PlatformBase")]
         [LocalizableCategory("IDS_CATEGORY_ASSIGNMENT", "torneTec.PlatformObjects.RDV.Resources.RDVResources", "torneTec.PlatformBase", 400)]
@@ -172,7 +171,7 @@ namespace torneTec.PlatformObjects
             }
         }
 
-        [global::System.ComponentModel.Browsable(false)]
+        [Browsable(false)]
         public int PortAddressAsInt
         {
             get
@@ -188,7 +187,7 @@ namespace torneTec.PlatformObjects
         /// <summary>
         /// Only the two listed modes make the port editable; any other mode returns false.
         /// </summary>
-        [global::System.ComponentModel.Browsable(false)]
+        [Browsable(false)]
         public bool IsPortAddressEditable
         {
             get
@@ -272,7 +271,7 @@ namespace torneTec.PlatformObjects
             if (strPortAddress.StartsWith("0x"))
                 strPortAddress = strPortAddress.Substring(2);
             if (RotarySwitch.IsValidPortString(strPortAddress))
-                this.m_PortAddress = Int32.Parse(strPortAddress, System.Globalization.NumberStyles.HexNumber);
+                this.m_PortAddress = Int32.Parse(strPortAddress, NumberStyles.HexNumber);
             else
                 this.m_PortAddress = 0;
         }
