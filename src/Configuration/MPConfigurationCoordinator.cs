@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
+using torneTec.InterfaceDefinitions.PlatformManagement.MPPlatformInterfaces;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.Foundation.Utils;
 using torneTec.PlatformObjects.Configuration.GeneralConfiguration;
@@ -15,7 +16,7 @@ namespace torneTec.PlatformObjects.Configuration
     public class MPConfigurationCoordinator
     {
         private AssignmentMode assignmentMode;
-        private global::torneTec.InterfaceDefinitions.PlatformManagement.IPlatformObject selectedSystem;
+        private torneTec.InterfaceDefinitions.PlatformManagement.IPlatformObject selectedSystem;
 
         public event EventHandler AssignmentModeChanged;
 
@@ -23,11 +24,11 @@ namespace torneTec.PlatformObjects.Configuration
 
         public event EventHandler SelectedSystemChanged;
 
-        public MPConfigurationCoordinator(MPPlatform currentSystem, global::torneTec.InterfaceDefinitions.PlatformManagement.IFeatureManager featureManager)
+        public MPConfigurationCoordinator(MPPlatform currentSystem, torneTec.InterfaceDefinitions.PlatformManagement.IFeatureManager featureManager)
         {
-            // A ConfigurationMode of 1 switches on VarDescPresent, which ties RequiredMemberCount
-            // to the existing child count.
-            this.VarDescPresent = currentSystem.ConfigurationMode == 1;
+            // A ConfigurationMode of SdfContent switches on VarDescPresent, which ties
+            // RequiredMemberCount to the existing child count.
+            this.VarDescPresent = currentSystem.ConfigurationMode == AllPlatformConfigurationModes.SdfContent;
             this.CurrentSystem = currentSystem;
             // The member configuration is created before the general configuration, and both are
             // created before AssignmentMode is set. Any handlers they attach to
@@ -36,12 +37,11 @@ namespace torneTec.PlatformObjects.Configuration
             this.GeneralConfiguration = new MPGeneralConfiguration(this, featureManager);
             this.AssignmentMode = AssignmentMode.UseCustomizedPlatform;
 
-            IPlatformAssignment platformAssignment = currentSystem;
             // The group mode is taken from the first existing child. The customized mode is used
             // only when there are no children or the collection is null.
-            if (platformAssignment.AssignmentInfo.Children != null && platformAssignment.AssignmentInfo.Children.Count() > 0)
+            if (currentSystem.AssignmentInfo.Children != null && currentSystem.AssignmentInfo.Children.Count() > 0)
             {
-                this.AssignmentMode = platformAssignment.AssignmentInfo.Children.FirstOrDefault().Mode;
+                this.AssignmentMode = currentSystem.AssignmentInfo.Children.FirstOrDefault().Mode;
             }
 
             this.SelectedSystem = currentSystem;
@@ -81,7 +81,7 @@ namespace torneTec.PlatformObjects.Configuration
             }
         }
 
-        public global::torneTec.InterfaceDefinitions.PlatformManagement.IPlatformObject SelectedSystem
+        public torneTec.InterfaceDefinitions.PlatformManagement.IPlatformObject SelectedSystem
         {
             get
             {
@@ -144,7 +144,7 @@ namespace torneTec.PlatformObjects.Configuration
 
             foreach (MPMemberItems member in this.MemberConfiguration.container.Members.Members)
             {
-                global::torneTec.PlatformManagement.PlatformObjects.AssignmentInfo memberInfo = new global::torneTec.PlatformManagement.PlatformObjects.AssignmentInfo();
+                torneTec.PlatformManagement.PlatformObjects.AssignmentInfo memberInfo = new torneTec.PlatformManagement.PlatformObjects.AssignmentInfo();
                 // Every member inherits connection type, mode and net client from the general
                 // grid; per-member values for these fields are not used.
                 memberInfo.ConnectionType = this.GeneralConfiguration.GridObject.ConnectionType;

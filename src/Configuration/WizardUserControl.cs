@@ -249,7 +249,7 @@ namespace torneTec.PlatformObjects.Configuration
         }
 
         /// <summary>
-        /// Query for pane enabled
+        /// Query for switch to next page allowed
         /// </summary>
         public bool IsSwitchToNextPageAllowed
         {
@@ -261,7 +261,7 @@ namespace torneTec.PlatformObjects.Configuration
         }
         #endregion AllowNavigation
 
-        #region AllowNavigation
+        #region ConfigurationComplete
         /// <summary>
         /// Event provider for pane configuration is complete changed
         /// </summary>
@@ -330,7 +330,7 @@ namespace torneTec.PlatformObjects.Configuration
                 this.paneConfigurationChanged(o, e);
             }
         }   
-        #endregion AllowNavigation
+        #endregion ConfigurationComplete
         #endregion Wizard pane life cycle
     }
 }

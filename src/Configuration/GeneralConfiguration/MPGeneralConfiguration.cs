@@ -42,8 +42,7 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
 
             // The grid starts from the current system. It is filled before the change handler is
             // attached, so filling it does not mark the platform configuration as changed.
-            IPlatformAssignment currentSystem = coordinator.CurrentSystem;
-            IAssignmentInfo assignmentInfo = currentSystem.AssignmentInfo;
+            IAssignmentInfo assignmentInfo = coordinator.CurrentSystem.AssignmentInfo;
             if (assignmentInfo != null)
             {
                 this.GridObject.ConnectionType = assignmentInfo.ConnectionType;

@@ -16,7 +16,7 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
     /// of the Multiprocessor extension.
     /// </summary>
     public class MPGeneralConfigurationItem
-        : IRestrictEnumeration, torneTec.Visualization.PropertyGrid.INotifyObjectChanged
+        : IRestrictEnumeration, INotifyObjectChanged
     {
         #region public MPGeneralConfiguration Parent
 
@@ -131,7 +131,7 @@ namespace torneTec.PlatformObjects.Configuration.GeneralConfiguration
             {
                 // Only a remote connection needs an address, so the grid locks the field for all
                 // other connection types.
-                return (this.ConnectionType == InterfaceConnectionType.TcpIpNetwork) ? true : false;
+                return this.ConnectionType == InterfaceConnectionType.TcpIpNetwork;
             }
         }
 

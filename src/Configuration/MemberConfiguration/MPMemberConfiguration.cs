@@ -65,17 +65,17 @@ internal class MPMemberConfiguration
         }
         // Serial numbers only have to differ in identical-platform mode; in other modes duplicates
         // are allowed.
-        if (container.Members.Count != container.Members.Members.Select((MPMemberItems x) => x.SerialNumber).Distinct()
+        if (container.Members.Count != container.Members.Members.Select(x => x.SerialNumber).Distinct()
             .Count() && Coordinator.AssignmentMode == AssignmentMode.UseIdenticalPlatform)
         {
             return false;
         }
-        if (container.Members.Count != container.Members.Members.Select((MPMemberItems x) => x.PortAddress).Distinct()
+        if (container.Members.Count != container.Members.Members.Select(x => x.PortAddress).Distinct()
             .Count())
         {
             return false;
         }
-        if (container.Members.Count != container.Members.Members.Select((MPMemberItems x) => x.ProcessorName)
+        if (container.Members.Count != container.Members.Members.Select(x => x.ProcessorName)
             .Distinct(StringComparer.InvariantCultureIgnoreCase).Count())
         {
             return false;
@@ -133,8 +133,7 @@ internal class MPMemberConfiguration
         // two generated rows if it has none.
         if (Coordinator.CurrentSystem == Coordinator.SelectedSystem || Coordinator.SelectedSystem == null)
         {
-            IPlatformAssignment currentSystem = Coordinator.CurrentSystem;
-            IAssignmentInfo assignmentInfo = currentSystem.AssignmentInfo;
+            IAssignmentInfo assignmentInfo = Coordinator.CurrentSystem.AssignmentInfo;
             if (assignmentInfo != null && assignmentInfo.Children != null)
             {
                 foreach (IAssignmentInfo child in assignmentInfo.Children)
@@ -156,26 +155,26 @@ internal class MPMemberConfiguration
         }
         else
         {
-            IPlatformAssignment currentSystem2 = Coordinator.CurrentSystem;
+            IPlatformAssignment currentSystem = Coordinator.CurrentSystem;
             // With a different registered system selected, existing processor names are kept by
             // position and paired with the registered hardware's address and serial.
-            if (currentSystem2.AssignmentInfo != null && currentSystem2.AssignmentInfo.Children != null && currentSystem2.AssignmentInfo.Children.Count() > 0)
+            if (currentSystem.AssignmentInfo != null && currentSystem.AssignmentInfo.Children != null && currentSystem.AssignmentInfo.Children.Count() > 0)
             {
-                IEnumerable<string> enumerable = currentSystem2.AssignmentInfo.Children.Select((IAssignmentInfo x) => x.ProcessorName);
-                for (int k = 0; k < enumerable.Count(); k++)
+                IEnumerable<string> processorNames = currentSystem.AssignmentInfo.Children.Select(x => x.ProcessorName);
+                for (int k = 0; k < processorNames.Count(); k++)
                 {
                     // A registered system with fewer children than the assignment gives only as
                     // many rows as it has children.
-                    torneTec.InterfaceDefinitions.PlatformManagement.IPlatformRegisterInfo iPlatformRegisterInfo = ((IPlatformRegister)Coordinator.SelectedSystem).RegisterInfo.Children.ElementAtOrDefault(k);
-                    if (iPlatformRegisterInfo == null)
+                    IPlatformRegisterInfo memberRegisterInfo = ((IPlatformRegister)Coordinator.SelectedSystem).RegisterInfo.Children.ElementAtOrDefault(k);
+                    if (memberRegisterInfo == null)
                     {
                         break;
                     }
                     container.Members.Add(new MPMemberItems(container.Members)
                     {
-                        PortAddress = FormatHelper.GetHexString(iPlatformRegisterInfo.PortAddress),
-                        SerialNumber = iPlatformRegisterInfo.SerialNumber,
-                        ProcessorName = enumerable.ElementAtOrDefault(k)
+                        PortAddress = FormatHelper.GetHexString(memberRegisterInfo.PortAddress),
+                        SerialNumber = memberRegisterInfo.SerialNumber,
+                        ProcessorName = processorNames.ElementAtOrDefault(k)
                     });
                 }
             }
@@ -184,16 +183,16 @@ internal class MPMemberConfiguration
                 // Without an existing assignment, names come from each registered child's
                 // "ProcessorName" configuration entry; an invalid or missing one leaves the
                 // generated default.
-                torneTec.InterfaceDefinitions.PlatformManagement.IPlatformRegisterInfo registerInfo = ((IPlatformRegister)Coordinator.SelectedSystem).RegisterInfo;
+                IPlatformRegisterInfo registerInfo = ((IPlatformRegister)Coordinator.SelectedSystem).RegisterInfo;
                 if (registerInfo != null && registerInfo.Children != null)
                 {
-                    foreach (torneTec.InterfaceDefinitions.PlatformManagement.IPlatformRegisterInfo child2 in registerInfo.Children)
+                    foreach (IPlatformRegisterInfo registerChild in registerInfo.Children)
                     {
                         container.Members.Add(new MPMemberItems(container.Members)
                         {
-                            PortAddress = FormatHelper.GetHexString(child2.PortAddress),
-                            SerialNumber = child2.SerialNumber,
-                            ProcessorName = (child2.Configuration["ProcessorName"] as string)
+                            PortAddress = FormatHelper.GetHexString(registerChild.PortAddress),
+                            SerialNumber = registerChild.SerialNumber,
+                            ProcessorName = (registerChild.Configuration["ProcessorName"] as string)
                         });
                     }
                 }

@@ -51,11 +51,7 @@ public class MPMemberItems : IDialogMemberPortNameSerial, IDialogMemberPortName,
     {
         get
         {
-            if (!Parent.Coordinator.VarDescPresent)
-            {
-                return true;
-            }
-            return false;
+            return !Parent.Coordinator.VarDescPresent;
         }
     }
 

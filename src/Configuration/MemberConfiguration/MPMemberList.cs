@@ -53,8 +53,7 @@ public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectio
         return ProcessorNameGenerator.GetProcessorName(0, delegate(string value)
         {
             // Every member must already have a non-null name here, or Equals throws.
-            IEnumerable<MPMemberItems> source = Members.Where((MPMemberItems x) => x.ProcessorName.Equals(value, StringComparison.InvariantCultureIgnoreCase));
-            return source.Count() > 0;
+            return Members.Where(x => x.ProcessorName.Equals(value, StringComparison.InvariantCultureIgnoreCase)).Count() > 0;
         });
     }
 
@@ -135,9 +134,9 @@ public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectio
     public void SelectionChanged(int[] indices)
     {
         List<MPMemberItems> list = new List<MPMemberItems>();
-        foreach (int num in indices)
+        foreach (int index in indices)
         {
-            list.Add(Members.ElementAtOrDefault(num));
+            list.Add(Members.ElementAtOrDefault(index));
         }
         selectedMembers = list;
     }
@@ -155,17 +154,17 @@ public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectio
     }
 
     /// <summary>
-    /// Tries addresses from 768 upward in steps of 16 (768, 784, 800 ...) and returns the first
-    /// unused hex string, or null once all below 65536 are taken.
+    /// Tries addresses from 0x300 upward in steps of 0x10 (0x300, 0x310, 0x320 ...) and returns
+    /// the first unused hex string, or null once all below 0x10000 are taken.
     /// </summary>
     internal string GeneratePortAddress()
     {
-        for (int i = 768; i < 65536; i += 16)
+        for (int i = 0x300; i < 0x10000; i += 0x10)
         {
             string hexString = FormatHelper.GetHexString(i);
             // Compares exact strings, so equal values in another hex formatting are not seen as
             // duplicates.
-            if (Members.Where((MPMemberItems z) => z.PortAddress == hexString).Count() == 0)
+            if (Members.Where(x => x.PortAddress == hexString).Count() == 0)
             {
                 return hexString;
             }
